@@ -29,7 +29,7 @@ public static class Scenes
         Gradient = new Material { name = "Gradient" };
         Background = new Material { name = "Background" };
         Crystal = new Material { name = "Crystal" };
-        Settings = new MovementSettings { moveSpeed = 20, mass = 1, drag = 4 };
+        Settings = new MovementSettings { moveSpeed = 40, mass = 2, drag = 4 };
         music = new AudioClip { name = "Game music" };
         shoot = new AudioClip { name = "Shoot" };
         win = new AudioClip { name = "Win" };
