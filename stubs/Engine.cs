@@ -47,9 +47,14 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         var value = f.GetValue(c);
-                        if (value is Object o && map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
-                        else if (value is Array array) f.SetValue(c, array.Clone());
-                        else if (value is ICollection) f.SetValue(c, Activator.CreateInstance(f.FieldType, value));
+                        if (value is Object o && map.TryGetValue(o, out var mapped))
+                        {
+                            f.SetValue(c, mapped);
+                        }
+                        else if (value is ICollection)
+                        {
+                            f.SetValue(c, value is Array array ? array.Clone() : Activator.CreateInstance(f.FieldType, value));
+                        }
                     }
                 }
             }
@@ -300,7 +305,7 @@ namespace UnityEngine
             var go = obj as GameObject;
             foreach (var c in go != null ? go.components.ToArray() : new[] { (Component)obj })
             {
-                if (c is MonoBehaviour mb && mb.awake && mb.enabled && !mb.destroyed)
+                if (c is MonoBehaviour mb && mb.awake && mb.enabled)
                 {
                     mb.Call("OnDisable");
                 }
