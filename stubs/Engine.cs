@@ -236,12 +236,12 @@ namespace UnityEngine
         /// <summary>Sets a field, private ones too, as a scene file would.</summary>
         public static void Set(object target, string field, object value)
         {
-            var type = target.GetType();
-            while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
+            FieldInfo found = null;
+            for (var type = target.GetType(); found == null; type = type.BaseType)
             {
-                type = type.BaseType;
+                found = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             }
-            type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+            found.SetValue(target, value);
         }
 
         /// <summary>Runs one frame in Unity's order; true when it loaded a scene.</summary>
@@ -348,7 +348,7 @@ namespace UnityEngine
                     }
                     Vector3 a0 = start.GetValueOrDefault(a.transform, a.transform.position), b0 = start.GetValueOrDefault(b.transform, b.transform.position);
                     Vector3 gap = a0 - b0, move = (a.transform.position - a0) - (b.transform.position - b0);
-                    float along = Vector3.Dot(move, move) > 0 ? Math.Clamp(-Vector3.Dot(gap, move) / Vector3.Dot(move, move), 0, 1) : 0;
+                    float moved = Vector3.Dot(move, move), along = moved > 0 ? Math.Clamp(-Vector3.Dot(gap, move) / moved, 0, 1) : 0;
                     if ((gap + move * along).magnitude > a.radius + b.radius)
                     {
                         contacts.Remove((a, b));

@@ -15,7 +15,14 @@ namespace UnityEngine
 
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 right => new Vector2(1, 0);
-        public Vector2 normalized => Distance(this, zero) > 1e-5f ? new Vector2(x / Distance(this, zero), y / Distance(this, zero)) : zero;
+        public Vector2 normalized
+        {
+            get
+            {
+                float length = Distance(this, zero);
+                return length > 1e-5f ? new Vector2(x / length, y / length) : zero;
+            }
+        }
 
         public static float Distance(Vector2 a, Vector2 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
         /// <summary>Degrees from one direction to the other, counter-clockwise positive, in -180..180.</summary>
