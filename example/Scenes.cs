@@ -115,22 +115,22 @@ public static class Scenes
             "gradientMaterial", Gradient, "backgroundMaterial", Background, "cristalMaterial", Crystal);
         var point = Host.Prefab("SimetryPoint");
         point.AddComponent<SimetryPoint>();
-        Add<SimetryManager>(new GameObject("SimetryManager"), "simetryPointPrefab", point, "mirrorPlayerPrefab", Mirror(Host.Prefab("MirrorPlayer"), null).gameObject, "levelColors", colors);
+        var shot = Host.Prefab("Projectyle");
+        Add<Projectyle>(shot, "rb", shot.AddComponent<Rigidbody>());
+        Add<SphereCollider>(shot, "radius", 0.25f);
+        shot.AddComponent<MeshRenderer>();
+        Add<SimetryManager>(new GameObject("SimetryManager"), "simetryPointPrefab", point, "mirrorPlayerPrefab", Mirror(Host.Prefab("MirrorPlayer"), null, shot).gameObject, "levelColors", colors);
         var player = new GameObject("Player");
         player.transform.position = new Vector3(5, 0, 0);
-        Add<PlayerMovement>(player, "rb", player.AddComponent<Rigidbody>(), "movementSettings", Settings, "mirrorPlayer", Mirror(new GameObject("MirrorPlayer"), player.transform));
+        Add<PlayerMovement>(player, "rb", player.AddComponent<Rigidbody>(), "movementSettings", Settings, "mirrorPlayer", Mirror(new GameObject("MirrorPlayer"), player.transform, shot));
         var prop = new GameObject("Prop");
         Add<ModelRandomizer>(prop, "meshFilter", Add<MeshFilter>(prop, "mesh", new Mesh { name = "Stump" }),
             "meshes", new[] { new randomMesh { mesh = new Mesh { name = "Rock" }, chance = 40 }, new randomMesh { mesh = new Mesh { name = "Bush" }, chance = 30 } });
     }
 
     /// <summary>A mirror player: the one linked from the player, or the prefab for the others.</summary>
-    private static MirrorPlayer Mirror(GameObject go, Transform target)
+    private static MirrorPlayer Mirror(GameObject go, Transform target, GameObject shot)
     {
-        var shot = Host.Prefab("Projectyle");
-        Add<Projectyle>(shot, "rb", shot.AddComponent<Rigidbody>());
-        Add<SphereCollider>(shot, "radius", 0.25f);
-        shot.AddComponent<MeshRenderer>();
         var shooting = Add<PlayerShooting>(go, "projectylePrefab", shot, "playerRenderer", go.AddComponent<MeshRenderer>());
         Add<Movement>(go, "animator", go.AddComponent<Animator>());
         return Add<MirrorPlayer>(go, "rb", go.AddComponent<Rigidbody>(), "targetPos", target, "playerShooting", shooting, "distanceTreshold", 0.1f, "movementSettings", Settings);

@@ -38,8 +38,8 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            parameters[name] = !events.ContainsKey(name);
-            if (events.TryGetValue(name, out var method))
+            parameters[name] = !events.TryGetValue(name, out var method);
+            if (method != null)
             {
                 gameObject.SendMessage(method);
             }
