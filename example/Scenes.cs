@@ -105,8 +105,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A level around the pedestal at the origin; the player starts at (5, 0, 0). SimetryManager
-    /// comes before the player, so that its points exist when PlayerMovement starts.
+    /// A level around the pedestal at the origin; the player starts at (5, 0, 0).
     /// </summary>
     private static void Level(ColorSO wanted, params ColorSO[] colors)
     {
@@ -119,10 +118,10 @@ public static class Scenes
         Add<Projectyle>(shot, "rb", shot.AddComponent<Rigidbody>());
         Add<SphereCollider>(shot, "radius", 0.25f);
         shot.AddComponent<MeshRenderer>();
-        Add<SimetryManager>(new GameObject("SimetryManager"), "simetryPointPrefab", point, "mirrorPlayerPrefab", Mirror(Host.Prefab("MirrorPlayer"), null, shot).gameObject, "levelColors", colors);
         var player = new GameObject("Player");
         player.transform.position = new Vector3(5, 0, 0);
         Add<PlayerMovement>(player, "rb", player.AddComponent<Rigidbody>(), "movementSettings", Settings, "mirrorPlayer", Mirror(new GameObject("MirrorPlayer"), player.transform, shot));
+        Add<SimetryManager>(new GameObject("SimetryManager"), "simetryPointPrefab", point, "mirrorPlayerPrefab", Mirror(Host.Prefab("MirrorPlayer"), null, shot).gameObject, "levelColors", colors);
         var prop = new GameObject("Prop");
         Add<ModelRandomizer>(prop, "meshFilter", Add<MeshFilter>(prop, "mesh", new Mesh { name = "Stump" }),
             "meshes", new[] { new randomMesh { mesh = new Mesh { name = "Rock" }, chance = 40 }, new randomMesh { mesh = new Mesh { name = "Bush" }, chance = 30 } });

@@ -14,7 +14,7 @@ public class SimetryManager : MonoBehaviour
     float r;
 
     List<Transform> pointTransforms =new List<Transform>();
-    private void Start()
+    private void Awake()
     {
         playerTransform = FindObjectOfType<PlayerMovement>().transform;
         numOfPlayers = levelColors.Length;

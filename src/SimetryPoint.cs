@@ -38,7 +38,7 @@ public class SimetryPoint : MonoBehaviour
             // hysteresis.
             if (distance >= 1f)
             {
-                this.stuck = true;
+                this.stuck = false;
                 return;
             }            
         }

@@ -133,7 +133,7 @@ public class GameTests
     }
 
     [Fact]
-    public void APointWhoseMirrorFallsBehindSticksAndFreezesThePlayerUntilTheInputTurns()
+    public void APointWhoseMirrorFallsBehindSticksAndFreezesThePlayerUntilTheInputTurnsOrItIsOneUnitBehind()
     {
         Load(2);
         Frames(5);
@@ -150,6 +150,11 @@ public class GameTests
         Frames(3);
         Assert.True(point.stuck);
         Assert.Equal(frozenAt, player.position);
+        point.mirrorPlayer.position = point.transform.position - new Vector3(1.2f, 0, 0);
+        Host.Frame();
+        Assert.False(point.stuck);
+        Host.Frame();
+        Assert.True(point.stuck);
         Device.Hold("Move", Vector2.zero);
         Host.Frame();
         Assert.False(point.stuck);
